@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using System;
+using Aglaia.ViewModels;
+
+namespace Aglaia.Views;
+/// <summary>
+/// HeaderDataSection.xaml の相互作用ロジック
+/// </summary>
+public partial class HeaderDataSection : UserControl
+{
+  HeaderDataSectionViewModel viewModel;
+  public HeaderDataSection()
+  {
+    InitializeComponent();
+
+    viewModel = (HeaderDataSectionViewModel)DataContext;
+    // The label tracks the chosen edition; this handler never runs unless the edition changes
+    // after the view is built.
+    viewModel.LM63.EditionSection.EditionChanged += EditionSection_EditionChanged;
+  }
+
+  private void EditionSection_EditionChanged(IESNA.Edition newEdition)
+  {
+    // In TM3111_22 this header field holds the file generation type instead of a reserved value.
+    if (newEdition == IESNA.Edition.TM3111_22) textBlockFutureUse.Text = "File Generation Type";
+    else textBlockFutureUse.Text = "Future Use";
+  }
+}

@@ -1,0 +1,178 @@
+using IESNA.Exceptions;
+using IESNA.Helper;
+using System;
+using System.Collections.Generic;
+
+namespace IESNA.Editions
+{
+    /// <summary>
+    /// Writers for the 1986 layout. Every line limit subtracts the platform newline from the
+    /// lengths below.
+    /// </summary>
+    public static class LM631986
+    {
+        public static readonly string[] ReservedKeywords = new string[]
+        {
+                "TEST",
+                "TESTLAB",
+                "ISSUEDATE",
+                "MANUFAC",
+                "LUMCAT",
+                "LUMINAIRE",
+                "LAMPCAT",
+                "LAMP",
+                "TESTDATE",
+                "NEARFIELD",
+                "BALLAST",
+                "BALLASTCAT",
+                "MAINTCAT",
+                "DISTRIBUTION",
+                "FLASHAREA",
+                "COLORCONSTANT",
+                "LAMPPOSITION",
+                "SEARCH",
+                "MORE",
+                "OTHER",
+        };
+
+        public static readonly TiltStatus[] TiltStatus = new TiltStatus[]
+        {
+            IESNA.TiltStatus.NONE,
+            IESNA.TiltStatus.INCLUDE,
+            IESNA.TiltStatus.FILE,
+        };
+
+        /// <summary>
+        /// On Windows, 82 - 2 leaves 80 characters for a keyword line, and 132 - 2 passes 130 to
+        /// AppendText, which keeps each data line under 130.
+        /// </summary>
+        public static readonly int KeywordLength = 82; //80+2
+        public static readonly int LineLength = 132; //130+2
+
+        public static string SaveKeyword(string value)
+        {
+            // Longer keywords are cut to the limit without warning.
+            return LM63.CutString(KeywordLength - Environment.NewLine.Length, value) + Environment.NewLine;
+        }
+
+        public static string SaveTilt(Tilt tilt)
+        {
+            string value = "";
+            // Geometry and count go on their own lines, and the count comes from the table's row
+            // count.
+            value += LM63.CutString(LineLength - Environment.NewLine.Length, tilt.LampToLuminaireGeometry.ToString()) + Environment.NewLine;
+            value += LM63.CutString(LineLength - Environment.NewLine.Length, tilt.NumberOfTiltAngles.ToString()) + Environment.NewLine;
+            List<string> listString = new List<string>();
+            // The first value of each list uses an empty delimiter so a line never starts with a
+            // space. Angles and factors each begin on a new line.
+            listString.Add("");
+            for (int n = 0; n < tilt.NumberOfTiltAngles; n++)
+            {
+                if (n == 0)
+                {
+                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", tilt.GetAngle(n).ToString());
+                }
+                else
+                {
+                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetAngle(n).ToString());
+                }
+            }
+            listString.Add("");
+            for (int n = 0; n < tilt.NumberOfTiltAngles; n++)
+            {
+                if (n == 0)
+                {
+                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", tilt.GetFactor(n).ToString());
+                }
+                else
+                {
+                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetFactor(n).ToString());
+                }
+            }
+            for (int i = 0; i < listString.Count; i++)
+            {
+                value += listString[i] + Environment.NewLine;
+            }
+            return value;
+        }
+
+        public static string SaveDataHeader(DataHeader dataHeader)
+        {
+            List<string> listString = new List<string>();
+            listString.Add("");
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", dataHeader.NumberOfLamps.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.LumensPerLamp.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Multiplier.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfVerticalAngles.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfHorizontalAngles.ToString());
+            // Photometric type is written as C = 1, B = 2, A = 3, and units as feet = 1, meters =
+            // 2.
+            switch (dataHeader.PhotometricType)
+            {
+                case PhotometricType.C: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
+                case PhotometricType.B: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
+                case PhotometricType.A: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 3.ToString()); break;
+            }
+            switch (dataHeader.UnitType)
+            {
+                case UnitType.FEET: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
+                case UnitType.METER: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
+            }
+            // Numbers use ToString, so they follow the current culture's number format.
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Width.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Length.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Height.ToString());
+            // Ballast factor, future use and input watts start a second line.
+            listString.Add("");
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", dataHeader.BallastFactor.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.FutureUse.ToString());
+            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.InputWatts.ToString());
+            string value = "";
+            for (int i = 0; i < listString.Count; i++)
+            {
+                value += listString[i] + Environment.NewLine;
+            }
+            return value;
+        }
+
+        public static string SaveCandelaData(CandelaData candelaData)
+        {
+            List<string> listString = new List<string>();
+            listString.Add("");
+            // Vertical angles come first, then horizontal angles, then one block per horizontal
+            // angle listing candela over all vertical angles. The indexer is [horizontal,
+            // vertical].
+            for (int n = 0; n < candelaData.NumberOfVerticalAngles; n++)
+            {
+                if (n == 0) { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", candelaData.GetVerticalAngle(n).ToString()); }
+                else { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetVerticalAngle(n).ToString()); }
+            }
+            listString.Add("");
+            for (int n = 0; n < candelaData.NumberOfHorizontalAngles; n++)
+            {
+                if (n == 0) { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", candelaData.GetHorizontalAngle(n).ToString()); }
+                else { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetHorizontalAngle(n).ToString()); }
+            }
+            listString.Add("");
+            for (int n = 0; n < candelaData.NumberOfHorizontalAngles; n++)
+            {
+                for (int m = 0; m < candelaData.NumberOfVerticalAngles; m++)
+                {
+                    if (m == 0) { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", candelaData[n, m].ToString()); }
+                    else { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData[n, m].ToString()); }
+                }
+                // Each block starts on a new line, and no empty line follows the last block.
+                if (n != candelaData.NumberOfHorizontalAngles - 1)
+                {
+                    listString.Add("");
+                }
+            }
+            string value = "";
+            for (int i = 0; i < listString.Count; i++)
+            {
+                value += listString[i] + Environment.NewLine;
+            }
+            return value;
+        }
+    }
+}
