@@ -42,7 +42,7 @@ namespace NuCalc
     {
         public static string ToString(this Complex c, string str)
         {
-            c.ToString(); return "hoge";
+            return c.ToString(str);
         }
     }
 
