@@ -495,7 +495,8 @@ namespace IESNA
                     _candela.Rows[i][index.Value] = 0.0;
                 }
             }
-            else if (_verticalAngles.Rows.Count == 1)
+            // An angle below the smallest of two or more goes first, as with one angle.
+            else if (_verticalAngles.Rows.Count == 1 || angle < (double)_verticalAngles.Rows[0]["vertical"])
             {
                 if (angle < (double)_verticalAngles.Rows[0]["vertical"])
                 {

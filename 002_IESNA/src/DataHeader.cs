@@ -405,8 +405,9 @@ namespace IESNA
             Length = double.Parse(datas[8]);
             Height = double.Parse(datas[9]);
             BallastFactor = double.Parse(datas[10]);
-            // The twelfth token is stored as FileGenerationInfo and the thirteenth as InputWatts.
-            FileGenerationInfo = double.Parse(datas[11]);
+            // The twelfth token is stored as FutureUse, the slot every writer writes back, and the
+            // thirteenth as InputWatts.
+            FutureUse = double.Parse(datas[11]);
             InputWatts = double.Parse(datas[12]);
         }
 

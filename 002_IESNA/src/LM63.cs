@@ -121,7 +121,15 @@ namespace IESNA
             }
             else // Type A and B Photometric
             {
-                throw new NotImplementedException();
+                // Types A and B run from -90 or 0 up to 90, as their vertical angles do.
+                if (CandelaData.GetHorizontalAngle(0) != -90 && CandelaData.GetHorizontalAngle(0) != 0)
+                {
+                    return false;
+                }
+                else
+                {
+                    return CandelaData.GetHorizontalAngle(CandelaData.NumberOfHorizontalAngles - 1) == 90;
+                }
             }
         }
 
@@ -132,7 +140,8 @@ namespace IESNA
         {
             // For type C, a negative vertical angle is mirrored to positive and the horizontal
             // angle is turned by 180. For example, vertical -30 at horizontal 10 reads vertical 30
-            // at horizontal 190. Other types use the vertical angle as given, with X left at 0.
+            // at horizontal 190. Types A and B read the requested plane and angle; where their
+            // table starts at 0 (a symmetric distribution) a negative angle reads its mirror.
             double shift = 0;
             double X = 0;
             double Y = verticalAngle;
@@ -205,6 +214,12 @@ namespace IESNA
                 }
                 else { throw new NotImplementedException(); }
             }
+            else
+            {
+                X = horizontalAngle;
+                if (X < 0 && CandelaData.MinHorizontalAngle == 0) { X = -X; }
+                if (Y < 0 && CandelaData.MinVerticalAngle == 0) { Y = -Y; }
+            }
 
             // Step lookup with no interpolation. The index is the lower end of the interval
             // holding X, so 37 between 30 and 40 reads the 30 column. An angle equal to the
@@ -240,9 +255,10 @@ namespace IESNA
                 }
             }
 
-            // Same step lookup for the vertical angle.
+            // Same step lookup for the vertical angle. Type C reads 0 from the first column; types
+            // A and B may start at -90, so their 0 is looked up.
             int upperYIndex = -1;
-            if (Y == 0)
+            if (Y == 0 && DataHeader.PhotometricType == PhotometricType.C)
             {
                 upperYIndex = 0;
             }
@@ -324,7 +340,9 @@ namespace IESNA
             try
             {
                 // With TILT=FILE, SaveTilt also writes the tilt table to tiltPath during this
-                // save.
+                // save. The header's angle counts are taken from the table, which editing changes.
+                DataHeader.NumberOfVerticalAngles = CandelaData.NumberOfVerticalAngles;
+                DataHeader.NumberOfHorizontalAngles = CandelaData.NumberOfHorizontalAngles;
                 StreamWriter sw = new StreamWriter(outfile);
                 sw.Write(EditionSection.SaveEdition());
                 sw.Write(Keywords.SaveKeywords(EditionSection.SelectedEdition));
@@ -341,9 +359,9 @@ namespace IESNA
 
         public static List<string> Preprocess(string text)
         {
-            // Only CRLF breaks lines, so a file using LF alone arrives as a single line. Empty
-            // lines are dropped.
-            string[] lines = text.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            // CRLF and LF both break lines, so a file saved on any platform reopens. Empty lines are
+            // dropped.
+            string[] lines = text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             List<string> linesList = new List<string>();
             foreach (var line in lines)
             {

@@ -150,8 +150,8 @@ namespace IESNA
         {
             string text = File.ReadAllText(tiltFilePath);
             // Splitting on spaces too gives one value per item, which OpenInclude counts the same
-            // way as a full line.
-            var lines = text.Split(new string[] { " ", "\r\n" }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            // way as a full line. CRLF and LF both end a line.
+            var lines = text.Split(new string[] { " ", "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).ToList();
             OpenInclude(lines);
         }
 
@@ -235,7 +235,7 @@ namespace IESNA
                 else
                 {
                     string text = File.ReadAllText(fullPath);
-                    var lines2 = text.Split(new string[] { " ", "\r\n" }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                    var lines2 = text.Split(new string[] { " ", "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     OpenInclude(lines2);
                 }
             }

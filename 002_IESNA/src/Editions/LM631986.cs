@@ -49,19 +49,31 @@ namespace IESNA.Editions
         public static readonly int KeywordLength = 82; //80+2
         public static readonly int LineLength = 132; //130+2
 
-        public static string SaveKeyword(string value)
+        public static string SaveKeyword(string value) => SaveKeyword(value, KeywordLength);
+
+        public static string SaveTilt(Tilt tilt) => SaveTilt(tilt, LineLength);
+
+        public static string SaveDataHeader(DataHeader dataHeader) => SaveDataHeader(dataHeader, LineLength);
+
+        public static string SaveCandelaData(CandelaData candelaData) => SaveCandelaData(candelaData, LineLength);
+
+        /// <summary>
+        /// The writers below take the limits as arguments, so an edition with other line lengths
+        /// writes this layout too.
+        /// </summary>
+        internal static string SaveKeyword(string value, int keywordLength)
         {
             // Longer keywords are cut to the limit without warning.
-            return LM63.CutString(KeywordLength - Environment.NewLine.Length, value) + Environment.NewLine;
+            return LM63.CutString(keywordLength - Environment.NewLine.Length, value) + Environment.NewLine;
         }
 
-        public static string SaveTilt(Tilt tilt)
+        internal static string SaveTilt(Tilt tilt, int lineLength)
         {
             string value = "";
             // Geometry and count go on their own lines, and the count comes from the table's row
             // count.
-            value += LM63.CutString(LineLength - Environment.NewLine.Length, tilt.LampToLuminaireGeometry.ToString()) + Environment.NewLine;
-            value += LM63.CutString(LineLength - Environment.NewLine.Length, tilt.NumberOfTiltAngles.ToString()) + Environment.NewLine;
+            value += LM63.CutString(lineLength - Environment.NewLine.Length, tilt.LampToLuminaireGeometry.ToString()) + Environment.NewLine;
+            value += LM63.CutString(lineLength - Environment.NewLine.Length, tilt.NumberOfTiltAngles.ToString()) + Environment.NewLine;
             List<string> listString = new List<string>();
             // The first value of each list uses an empty delimiter so a line never starts with a
             // space. Angles and factors each begin on a new line.
@@ -70,11 +82,11 @@ namespace IESNA.Editions
             {
                 if (n == 0)
                 {
-                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", tilt.GetAngle(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", tilt.GetAngle(n).ToString());
                 }
                 else
                 {
-                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetAngle(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetAngle(n).ToString());
                 }
             }
             listString.Add("");
@@ -82,11 +94,11 @@ namespace IESNA.Editions
             {
                 if (n == 0)
                 {
-                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", tilt.GetFactor(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", tilt.GetFactor(n).ToString());
                 }
                 else
                 {
-                    LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetFactor(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetFactor(n).ToString());
                 }
             }
             for (int i = 0; i < listString.Count; i++)
@@ -96,37 +108,37 @@ namespace IESNA.Editions
             return value;
         }
 
-        public static string SaveDataHeader(DataHeader dataHeader)
+        internal static string SaveDataHeader(DataHeader dataHeader, int lineLength)
         {
             List<string> listString = new List<string>();
             listString.Add("");
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", dataHeader.NumberOfLamps.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.LumensPerLamp.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Multiplier.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfVerticalAngles.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfHorizontalAngles.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", dataHeader.NumberOfLamps.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.LumensPerLamp.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Multiplier.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfVerticalAngles.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfHorizontalAngles.ToString());
             // Photometric type is written as C = 1, B = 2, A = 3, and units as feet = 1, meters =
             // 2.
             switch (dataHeader.PhotometricType)
             {
-                case PhotometricType.C: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
-                case PhotometricType.B: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
-                case PhotometricType.A: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 3.ToString()); break;
+                case PhotometricType.C: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
+                case PhotometricType.B: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
+                case PhotometricType.A: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 3.ToString()); break;
             }
             switch (dataHeader.UnitType)
             {
-                case UnitType.FEET: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
-                case UnitType.METER: LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
+                case UnitType.FEET: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
+                case UnitType.METER: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
             }
             // Numbers use ToString, so they follow the current culture's number format.
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Width.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Length.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Height.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Width.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Length.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Height.ToString());
             // Ballast factor, future use and input watts start a second line.
             listString.Add("");
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", dataHeader.BallastFactor.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.FutureUse.ToString());
-            LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.InputWatts.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", dataHeader.BallastFactor.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.FutureUse.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.InputWatts.ToString());
             string value = "";
             for (int i = 0; i < listString.Count; i++)
             {
@@ -135,7 +147,7 @@ namespace IESNA.Editions
             return value;
         }
 
-        public static string SaveCandelaData(CandelaData candelaData)
+        internal static string SaveCandelaData(CandelaData candelaData, int lineLength)
         {
             List<string> listString = new List<string>();
             listString.Add("");
@@ -144,22 +156,22 @@ namespace IESNA.Editions
             // vertical].
             for (int n = 0; n < candelaData.NumberOfVerticalAngles; n++)
             {
-                if (n == 0) { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", candelaData.GetVerticalAngle(n).ToString()); }
-                else { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetVerticalAngle(n).ToString()); }
+                if (n == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData.GetVerticalAngle(n).ToString()); }
+                else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetVerticalAngle(n).ToString()); }
             }
             listString.Add("");
             for (int n = 0; n < candelaData.NumberOfHorizontalAngles; n++)
             {
-                if (n == 0) { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", candelaData.GetHorizontalAngle(n).ToString()); }
-                else { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetHorizontalAngle(n).ToString()); }
+                if (n == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData.GetHorizontalAngle(n).ToString()); }
+                else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetHorizontalAngle(n).ToString()); }
             }
             listString.Add("");
             for (int n = 0; n < candelaData.NumberOfHorizontalAngles; n++)
             {
                 for (int m = 0; m < candelaData.NumberOfVerticalAngles; m++)
                 {
-                    if (m == 0) { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, "", candelaData[n, m].ToString()); }
-                    else { LM63.AppendText(LineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData[n, m].ToString()); }
+                    if (m == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData[n, m].ToString()); }
+                    else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData[n, m].ToString()); }
                 }
                 // Each block starts on a new line, and no empty line follows the last block.
                 if (n != candelaData.NumberOfHorizontalAngles - 1)
