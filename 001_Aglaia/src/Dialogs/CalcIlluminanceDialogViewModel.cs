@@ -72,6 +72,9 @@ namespace Aglaia.Dialogs
 
         public void OnDialogClosed()
         {
+            // Closing the dialog, by Cancel or otherwise, stops the polling and the calculation.
+            timer.Stop();
+            _cancellationTokenSource.Cancel();
         }
 
         public void OnDialogOpened(IDialogParameters parameters)

@@ -94,7 +94,7 @@ namespace Aglaia.ViewModels
 
             Uri baseUri;
             // TLTファイルのパス
-            if (_lm63.Tilt.SelectedTiltStatus == TiltStatus.TLTFile)
+            if (_lm63.Tilt.SelectedTiltStatus == TiltStatus.FILE)
             {
                 // A relative tilt path is resolved against the saved file's folder, e.g.
                 // C:\a\b.ies with "x.tlt" gives C:\a\x.tlt; an absolute FilePath is used as it is.

@@ -119,21 +119,21 @@ namespace Aglaia.ViewModels
         // LM-63のTILT=行の値が変更された場合に呼ばれる
         private void SelectedTiltStatusChanged(TiltStatus newTiltStatus)
         {
-            // None disables everything; Included enables the table and geometry but not the file
-            // path; a TLT file enables all three.
+            // NONE disables everything; INCLUDE enables the table and geometry but not the file
+            // path; FILE enables all three.
             switch (newTiltStatus)
             {
-                case TiltStatus.None:
+                case TiltStatus.NONE:
                     IsEnabled = false;
                     LampToLuminaireGeometryIsEnable = false;
                     FilePathIsEnabled = false;
                     break;
-                case TiltStatus.Included:
+                case TiltStatus.INCLUDE:
                     IsEnabled = true;
                     LampToLuminaireGeometryIsEnable = true;
                     FilePathIsEnabled = false;
                     break;
-                default: // 本来、TiltStatus.TLTFileが入るが、エラー回避のため
+                default: // TiltStatus.FILE
                     IsEnabled = true;
                     LampToLuminaireGeometryIsEnable = true;
                     FilePathIsEnabled = true;

@@ -88,12 +88,12 @@ public partial class CandelaDataSection : UserControl
 
     DataGridRowHeader selectedHeader = (DataGridRowHeader)sender;
 
-    // The row index is found by matching the header text against vertical angles; if nothing
-    // matches it stays -1, which clears the grid selection.
+    // The row index is found by matching the header text against the horizontal angles that
+    // dg_LoadingRow wrote there; if nothing matches it stays -1, which clears the grid selection.
     int rowIndex = -1;
-    for (int i = 0; i < vm.LM63.CandelaData.NumberOfVerticalAngles; i++)
+    for (int i = 0; i < vm.LM63.CandelaData.NumberOfHorizontalAngles; i++)
     {
-      if (vm.LM63.CandelaData.GetVerticalAngle(i).ToString() == selectedHeader.Content.ToString())
+      if (vm.LM63.CandelaData.GetHorizontalAngle(i).ToString() == selectedHeader.Content.ToString())
       {
         rowIndex = i;
         break;

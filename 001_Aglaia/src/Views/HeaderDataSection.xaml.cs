@@ -21,8 +21,8 @@ public partial class HeaderDataSection : UserControl
 
   private void EditionSection_EditionChanged(IESNA.Edition newEdition)
   {
-    // In TM3111_22 this header field holds the file generation type instead of a reserved value.
-    if (newEdition == IESNA.Edition.TM3111_22) textBlockFutureUse.Text = "File Generation Type";
+    // In LM-63-2019 this header field holds the file generation type instead of a reserved value.
+    if (newEdition == IESNA.Edition.LM632019) textBlockFutureUse.Text = "File Generation Type";
     else textBlockFutureUse.Text = "Future Use";
   }
 }
