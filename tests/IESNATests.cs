@@ -77,7 +77,6 @@ namespace Tests
             Assert.Equal(0.8, lm63.Tilt.GetFactor(2));
             Assert.Equal(1000, lm63.DataHeader.LumensPerLamp);
 
-            lm63.Tilt.Add(135, 0.7);
             var outfile = Path.Combine(Path.GetDirectoryName(path)!, "saved.ies");
             var tiltOut = Path.Combine(Path.GetDirectoryName(path)!, "saved.tlt");
             lm63.Save(outfile, tiltOut);
@@ -85,9 +84,27 @@ namespace Tests
             Assert.Contains("TILT=lamp.tlt", File.ReadAllLines(outfile));
             var tilt = new Tilt();
             tilt.Open(tiltOut);
-            Assert.Equal(4, tilt.NumberOfTiltAngles);
-            Assert.Equal(135, tilt.GetAngle(3));
-            Assert.Equal(0.7, tilt.GetFactor(3));
+            Assert.Equal(2, tilt.LampToLuminaireGeometry);
+            Assert.Equal(3, tilt.NumberOfTiltAngles);
+            Assert.Equal(0.8, tilt.GetFactor(2));
+        }
+
+        [Fact]
+        public void TiltTableEditsAreSavedToATiltFileAndReopened()
+        {
+            var lm63 = IesFiles.Open(IesFiles.TypeC2002);
+            lm63.Tilt.Add(135, 0.7);
+            lm63.Tilt.Remove(lm63.Tilt.AnglesView[0].Row);
+            var tiltFile = IesFiles.Write("lamp.tlt", "");
+
+            lm63.Tilt.Save(Edition.LM631986, tiltFile);
+
+            var tilt = new Tilt();
+            tilt.Open(tiltFile);
+            Assert.Equal(3, tilt.NumberOfTiltAngles);
+            Assert.Equal(45, tilt.GetAngle(0));
+            Assert.Equal(135, tilt.GetAngle(2));
+            Assert.Equal(0.7, tilt.GetFactor(2));
         }
 
         [Theory]
@@ -209,6 +226,8 @@ namespace Tests
             candela.AddVerticalAngle(45);
             candela.AddHorizontalAngle(45);
             candela.RemoveAtHorizontalAngle(4);
+            candela.AddVerticalAngle(75);
+            candela.RemoveAtVerticalAngle(5);
 
             Assert.Equal(new double[] { -10, 0, 30, 45, 60, 90 }, Enumerable.Range(0, candela.NumberOfVerticalAngles).Select(candela.GetVerticalAngle));
             Assert.Equal(new double[] { 0, 45, 90, 180, 360 }, Enumerable.Range(0, candela.NumberOfHorizontalAngles).Select(candela.GetHorizontalAngle));
