@@ -196,15 +196,17 @@ namespace IESNA
                 }
                 else if (CandelaData.MaxHorizontalAngle == 90)
                 {
-                    if ((int)(horizontalAngle / 90) % 2 == 0) { X = Mod(horizontalAngle + shift, 90); }
-                    else { X = Mod(horizontalAngle + 90 + shift, 90); }
+                    // Odd quadrants, the shift taken in, are mirrored: 100 reads 80 and 270 reads
+                    // 90. A negative angle counts from below 0, so -30 is in quadrant -1 and reads 30.
+                    if ((int)Math.Floor((horizontalAngle + shift) / 90) % 2 == 0) { X = Mod(horizontalAngle + shift, 90); }
+                    else { X = 90 - Mod(horizontalAngle + shift, 90); }
                 }
                 else if (CandelaData.MaxHorizontalAngle == 180)
                 {
-                    // Odd half-turns are mirrored. A negative angle adds one, so -30 gives J = 1,
-                    // Mod(-30, 180) = 150, then X = 30. 200 gives J = 1 and X = 160.
-                    int J = (int)(horizontalAngle / 180);
-                    if (horizontalAngle < 0) { J += 1; }
+                    // Odd half-turns, the shift taken in, are mirrored. A negative angle counts from
+                    // below 0, so -30 gives J = -1, Mod(-30, 180) = 150, then X = 30. 200 gives
+                    // J = 1 and X = 160.
+                    int J = (int)Math.Floor((horizontalAngle + shift) / 180);
                     if (J % 2 == 0) { X = Mod(horizontalAngle + shift, 180); }
                     else { X = Mod(horizontalAngle + shift, 180); X = 180 - X; }
                 }
@@ -341,15 +343,17 @@ namespace IESNA
             {
                 // With TILT=FILE, SaveTilt also writes the tilt table to tiltPath during this
                 // save. The header's angle counts are taken from the table, which editing changes.
+                // The file is written only once every section has given its text, so a section
+                // that refuses leaves it as it was.
                 DataHeader.NumberOfVerticalAngles = CandelaData.NumberOfVerticalAngles;
                 DataHeader.NumberOfHorizontalAngles = CandelaData.NumberOfHorizontalAngles;
-                StreamWriter sw = new StreamWriter(outfile);
-                sw.Write(EditionSection.SaveEdition());
-                sw.Write(Keywords.SaveKeywords(EditionSection.SelectedEdition));
-                sw.Write(Tilt.SaveTilt(EditionSection.SelectedEdition, tiltPath));
-                sw.Write(DataHeader.SaveDataHeader(EditionSection.SelectedEdition));
-                sw.Write(CandelaData.SaveCandelaData(EditionSection.SelectedEdition));
-                sw.Close();
+                StringBuilder sb = new StringBuilder();
+                sb.Append(EditionSection.SaveEdition());
+                sb.Append(Keywords.SaveKeywords(EditionSection.SelectedEdition));
+                sb.Append(Tilt.SaveTilt(EditionSection.SelectedEdition, tiltPath));
+                sb.Append(DataHeader.SaveDataHeader(EditionSection.SelectedEdition));
+                sb.Append(CandelaData.SaveCandelaData(EditionSection.SelectedEdition));
+                File.WriteAllText(outfile, sb.ToString());
             }
             catch (Exception e)
             {
