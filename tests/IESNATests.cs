@@ -162,6 +162,31 @@ namespace Tests
         }
 
         [Fact]
+        public void CandelaOfSymmetricTypeCTablesMirrorsThePlanesBeyondTheLast()
+        {
+            // Quadrant symmetry: planes 0, 45 and 90 hold 700, 600 and 500 at every vertical angle.
+            var quadrant = IesFiles.Open("IESNA:LM-63-2002\r\nTILT=NONE\r\n1 1000 1 3 3 1 2 0 0 0\r\n1 0 10\r\n0 45 90\r\n0 45 90\r\n" +
+                "700 700 700\r\n600 600 600\r\n500 500 500\r\n");
+            Assert.Equal(500, quadrant.Candela(90, 45, 0));
+            Assert.Equal(600, quadrant.Candela(100, 45, 0));
+            Assert.Equal(700, quadrant.Candela(170, 45, 0));
+            Assert.Equal(600, quadrant.Candela(225, 45, 0));
+            Assert.Equal(500, quadrant.Candela(270, 45, 0));
+            Assert.Equal(700, quadrant.Candela(-30, 45, 0));
+            // Vertical -45 at plane 90 reads plane 270, the mirror of 90.
+            Assert.Equal(500, quadrant.Candela(90, -45, 0));
+
+            // Bilateral symmetry: planes 0, 90 and 180 hold 50, 60 and 70, multiplier 2.
+            var bilateral = IesFiles.Open("IESNA:LM-63-2002\r\nTILT=NONE\r\n1 1000 2 2 3 1 2 0 0 0\r\n1 0 10\r\n0 90\r\n0 90 180\r\n" +
+                "50 50\r\n60 60\r\n70 70\r\n");
+            Assert.Equal(120, bilateral.Candela(200, 90, 0));
+            Assert.Equal(100, bilateral.Candela(-30, 90, 0));
+            // A negative vertical angle reads the opposite plane: 180, and 190 as 170.
+            Assert.Equal(140, bilateral.Candela(0, -90, 0));
+            Assert.Equal(120, bilateral.Candela(10, -90, 0));
+        }
+
+        [Fact]
         public void CandelaOfTypeBReadsTheRequestedPlaneAndAngle()
         {
             var lm63 = IesFiles.Open(IesFiles.TypeB1995);
@@ -289,8 +314,11 @@ namespace Tests
             lm63.Keywords.Add(new string('K', 18), "fits");
             Assert.Equal("", ErrorsOf(() => lm63.Save(outfile, null)));
 
+            var saved = File.ReadAllText(outfile);
             lm63.Keywords.Add(new string('K', 19), "too long");
             Assert.Contains(nameof(IESNA.Exceptions.KeywordLengthTooLong), ErrorsOf(() => lm63.Save(outfile, null)));
+            // The refused save leaves the file as the last save wrote it.
+            Assert.Equal(saved, File.ReadAllText(outfile));
         }
     }
 }

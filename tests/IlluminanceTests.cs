@@ -65,6 +65,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TypeBAnglesAreTakenAboutItsOwnPolarAxis()
+        {
+            // Type B: the intensity follows the vertical angle alone, 10 from -90 to 0, 100 from 0
+            // to 30 and 1000 from 30 to 90.
+            var typeB = IesFiles.Open("IESNA:LM-63-2002\r\nTILT=NONE\r\n1 1000 1 4 2 2 2 0 0 0\r\n1 0 10\r\n-90 0 30 90\r\n0 90\r\n" +
+                "10 100 1000 1000\r\n10 100 1000 1000\r\n");
+
+            // The luminaire 2 m above the centre cell of a 3 x 3 grid with 2 m cells.
+            var grids = Lib.IlluminanceDistribution(CancellationToken.None, 6, 6, 3, 3, 3, typeB, new vect(3.0, 3.0, 2.0), Down, AlongY);
+
+            Assert.Equal(100.0 / 4, grids[4].illuminance, 9);
+            // 2 m along +y (along A) the vertical angle is 45; along -y it is -45. 2 m along -x,
+            // towards the polar axis, the vertical angle stays 0 and the horizontal angle is 45.
+            double offAxis = (2 / Math.Sqrt(8)) / 8;
+            Assert.Equal(1000 * offAxis, grids[7].illuminance, 9);
+            Assert.Equal(10 * offAxis, grids[1].illuminance, 9);
+            Assert.Equal(100 * offAxis, grids[3].illuminance, 9);
+        }
+
+        [Fact]
         public void ACancelledTokenEndsTheCalculation()
         {
             var uniform = Luminaire("1000 1000 1000", "1000 1000 1000", "1000 1000 1000", "1000 1000 1000");

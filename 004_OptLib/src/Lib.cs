@@ -13,8 +13,12 @@ namespace OptLib.Lighting
         /// x = (column + 0.5) * width / columns, y = (row + 0.5) * length / rows. The luminaire
         /// stands at B; its vertical angle 0 points along DA and its horizontal angle 0 along A,
         /// with horizontal angles counted counterclockwise seen looking along DA (from above for a
-        /// luminaire aimed down), as LM-63 type C counts them. The floor points do not depend on
-        /// the room's height; the luminaire's place B carries it.
+        /// luminaire aimed down), as LM-63 type C counts them. Types A and B take their angles in
+        /// their own system, horizontal 0 and vertical 0 along DA as well: type B turns its
+        /// vertical angle about the polar axis a2 (horizontal angle 90 of type C) and reads the
+        /// horizontal angle within that plane; type A turns its horizontal angle about the polar
+        /// axis a1 (along A) and reads the vertical angle within that plane. The floor points do
+        /// not depend on the room's height; the luminaire's place B carries it.
         /// </summary>
         public static Grid[] IlluminanceDistribution(CancellationToken token, double width, double length, double height, int columns, int rows, LM63 lm63, vect B, vect DA, vect A)
         {
@@ -36,8 +40,26 @@ namespace OptLib.Lighting
                     double distance = d.norm;
                     vect u = d / distance;
 
-                    double verticalAngle = Math.Acos(Math.Clamp(vect.inner(u, a3).Real, -1, 1)) * 180 / Math.PI;
-                    double horizontalAngle = LM63.Mod(Math.Atan2(vect.inner(u, a2).Real, vect.inner(u, a1).Real) * 180 / Math.PI, 360);
+                    double u1 = vect.inner(u, a1).Real;
+                    double u2 = vect.inner(u, a2).Real;
+                    double u3 = vect.inner(u, a3).Real;
+                    double verticalAngle;
+                    double horizontalAngle;
+                    switch (lm63.DataHeader.PhotometricType)
+                    {
+                        case PhotometricType.A:
+                            horizontalAngle = Math.Atan2(u2, u3) * 180 / Math.PI;
+                            verticalAngle = Math.Asin(Math.Clamp(u1, -1, 1)) * 180 / Math.PI;
+                            break;
+                        case PhotometricType.B:
+                            verticalAngle = Math.Atan2(u1, u3) * 180 / Math.PI;
+                            horizontalAngle = Math.Asin(Math.Clamp(u2, -1, 1)) * 180 / Math.PI;
+                            break;
+                        default:
+                            verticalAngle = Math.Acos(Math.Clamp(u3, -1, 1)) * 180 / Math.PI;
+                            horizontalAngle = LM63.Mod(Math.Atan2(u2, u1) * 180 / Math.PI, 360);
+                            break;
+                    }
                     // The floor faces up (+z), so light reaches it only from above.
                     double cosIncidence = Math.Max(0, -u[2].Real);
 
