@@ -130,9 +130,8 @@ namespace Aglaia.ViewModels
 
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
-            // Draws with 0, 45 and 90, the initial values of the three plane fields; check boxes
-            // and step setting are read as usual.
-            LuminousDraw(0, 45, 90);
+            // Draws the planes the three fields hold, with the check boxes and step setting.
+            LuminousDraw(AAPlane, BBPlane, CCPlane);
         }
 
         // 配光分布を表示する

@@ -14,9 +14,10 @@ public partial class HeaderDataSection : UserControl
     InitializeComponent();
 
     viewModel = (HeaderDataSectionViewModel)DataContext;
-    // The label tracks the chosen edition; this handler never runs unless the edition changes
-    // after the view is built.
+    // The label tracks the chosen edition; it is set once here for the edition chosen before the
+    // view was built.
     viewModel.LM63.EditionSection.EditionChanged += EditionSection_EditionChanged;
+    EditionSection_EditionChanged(viewModel.LM63.EditionSection.SelectedEdition);
   }
 
   private void EditionSection_EditionChanged(IESNA.Edition newEdition)
