@@ -149,12 +149,12 @@ namespace Aglaia.Dialogs
             // 3779.53 / 100 ≈ 189 px.
             ImageWidth = width * dpm / scale;
             ImageLength = depth * ImageWidth;
-            // The size is clamped to at least 1 px so the grid and bitmap are never empty.
-            if (ImageWidth <= 0)
+            // Below 1 px the size is clamped to 1 px so the grid and bitmap are never empty.
+            if (ImageWidth < 1)
             {
                 ImageWidth = 1m;
             }
-            if (ImageLength <= 0)
+            if (ImageLength < 1)
             {
                 ImageLength = 1m;
             }

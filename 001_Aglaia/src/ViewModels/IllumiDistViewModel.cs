@@ -208,10 +208,10 @@ namespace Aglaia.ViewModels
         private void CalcIlluminanceDialogClosed(IDialogResult result)
         {
             // Calcelボタンが押された場合は処理を中止する
-            if (result.Result == ButtonResult.Cancel)
+            if (result.Result != ButtonResult.OK)
             {
-                // Only Cancel stops here; any other button result is read as a finished
-                // calculation and replaces the previous one.
+                // Only OK, sent when the calculation finishes, replaces the previous results;
+                // Cancel and the window's close button keep them.
                 return;
             }
 
