@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using IESNA;
@@ -37,6 +38,29 @@ namespace Tests
         }
     }
 
+    /// <summary>
+    /// Runs an action under a culture that writes decimals with a comma and groups with a point.
+    /// </summary>
+    static class DecimalComma
+    {
+        public static void Run(Action action)
+        {
+            var original = CultureInfo.CurrentCulture;
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = original;
+            }
+        }
+    }
+
     public class IESNATests
     {
         [Fact]
@@ -61,6 +85,37 @@ namespace Tests
             Assert.Equal(4, lm63.CandelaData.NumberOfVerticalAngles);
             Assert.Equal(270, lm63.CandelaData.GetHorizontalAngle(3));
             Assert.Equal(320, lm63.CandelaData[2, 2]);
+
+            // A keyword line may start with spaces, and free text without brackets is a value.
+            var older = IesFiles.Open(IesFiles.TypeC2002.Replace("[TEST]T-1", "  [TEST]T-1\r\nFree text"));
+            Assert.Equal("TEST", older.Keywords.DataTable.Rows[0]["keyword"]);
+            Assert.Equal("T-1", older.Keywords.DataTable.Rows[0]["value"]);
+            Assert.Equal("", older.Keywords.DataTable.Rows[1]["keyword"]);
+            Assert.Equal("Free text", older.Keywords.DataTable.Rows[1]["value"]);
+            Assert.Equal(1000, older.DataHeader.LumensPerLamp);
+        }
+
+        [Fact]
+        public void DecimalsAreReadAndWrittenWithAPointUnderACommaCulture()
+        {
+            DecimalComma.Run(() =>
+            {
+                var lm63 = IesFiles.Open(IesFiles.TypeC2002.Replace("0 30 60 90", "0 30 60 90.5").Replace("440", "440.5"));
+                Assert.Equal(0.9, lm63.Tilt.GetFactor(1));
+                Assert.Equal(1.5, lm63.DataHeader.Multiplier);
+                Assert.Equal(0.95, lm63.DataHeader.BallastFactor);
+                Assert.Equal(90.5, lm63.CandelaData.GetVerticalAngle(3));
+                Assert.Equal(440.5, lm63.CandelaData[4, 3]);
+
+                var outfile = IesFiles.Write("saved.ies", "");
+                lm63.Save(outfile, null);
+                var lines = File.ReadAllLines(outfile);
+                Assert.Contains("1 0.9 0.8", lines);
+                Assert.Contains("1 1000 1.5 4 5 1 2 0.5 0.6 0.1", lines);
+                Assert.Contains("0.95 1.1 40", lines);
+                Assert.Contains("0 30 60 90.5", lines);
+                Assert.Contains("140 240 340 440.5", lines);
+            });
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -267,7 +268,7 @@ namespace IESNA
             // columns than the count passed in.
             for (int i = 0; i < numberOfVerticalAngles; i++)
             {
-                AddVerticalAngle(Double.Parse(datas[i]));
+                AddVerticalAngle(Double.Parse(datas[i], CultureInfo.InvariantCulture));
             }
 
             // Drop the consumed vertical tokens so the horizontal angles start at index 0.
@@ -280,7 +281,7 @@ namespace IESNA
             // vertical column.
             for (int i = 0; i < numberOfHorizontalAngles; i++)
             {
-                AddHorizontalAngle(Double.Parse(datas[i]));
+                AddHorizontalAngle(Double.Parse(datas[i], CultureInfo.InvariantCulture));
             }
 
             for (int i = 0; i < numberOfHorizontalAngles; i++)
@@ -295,8 +296,8 @@ namespace IESNA
             {
                 for (int v = 0; v < numberOfVerticalAngles; v++)
                 {
-                    // Parsing follows the current culture's number format.
-                    _candela.Rows[h][v] = Double.Parse(datas[0]);
+                    // Numbers are read with a point as the decimal mark, whatever the machine's culture.
+                    _candela.Rows[h][v] = Double.Parse(datas[0], CultureInfo.InvariantCulture);
                     datas.RemoveAt(0);
                 }
             }

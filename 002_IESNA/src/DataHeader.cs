@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -363,8 +364,8 @@ namespace IESNA
             // photometric type, unit type, width, length, height, ballast factor, then two further
             // values.
             NumberOfLamps = int.Parse(datas[0]);
-            LumensPerLamp = double.Parse(datas[1]);
-            Multiplier = double.Parse(datas[2]);
+            LumensPerLamp = double.Parse(datas[1], CultureInfo.InvariantCulture);
+            Multiplier = double.Parse(datas[2], CultureInfo.InvariantCulture);
             // These two counts tell the intensity reader how many angle tokens to consume before
             // the intensity values begin.
             NumberOfVerticalAngles = int.Parse(datas[3]);
@@ -401,14 +402,14 @@ namespace IESNA
                     throw new ArgumentException();
             }
 
-            Width = double.Parse(datas[7]);
-            Length = double.Parse(datas[8]);
-            Height = double.Parse(datas[9]);
-            BallastFactor = double.Parse(datas[10]);
+            Width = double.Parse(datas[7], CultureInfo.InvariantCulture);
+            Length = double.Parse(datas[8], CultureInfo.InvariantCulture);
+            Height = double.Parse(datas[9], CultureInfo.InvariantCulture);
+            BallastFactor = double.Parse(datas[10], CultureInfo.InvariantCulture);
             // The twelfth token is stored as FutureUse, the slot every writer writes back, and the
             // thirteenth as InputWatts.
-            FutureUse = double.Parse(datas[11]);
-            InputWatts = double.Parse(datas[12]);
+            FutureUse = double.Parse(datas[11], CultureInfo.InvariantCulture);
+            InputWatts = double.Parse(datas[12], CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -218,10 +218,11 @@ namespace IESNA
                 int startIndex = lines[0].IndexOf('[');
                 int endIndex = lines[0].IndexOf(']');
 
-                string keyword = lines[0].Substring(startIndex + 1, endIndex - 1);
+                // A line without brackets, as older editions' free text, gives an empty keyword.
+                string keyword = lines[0].Substring(startIndex + 1, Math.Max(endIndex - startIndex - 1, 0));
                 // The value is everything after the closing bracket. For example, "[TEST]ABC"
                 // gives keyword "TEST" and value "ABC", starting at index 6.
-                string value = lines[0].Substring(keyword.Length + 2, lines[0].Length - keyword.Length - 2);
+                string value = lines[0].Substring(endIndex + 1);
 
                 var row = DataTable.NewRow();
                 row["keyword"] = keyword;

@@ -1,5 +1,6 @@
 using IESNA.Helper;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -223,10 +224,8 @@ namespace IESNA
                 SelectedTiltStatus = TiltStatus.FILE;
                 FilePath = valuesTILT[1];
 
-                // Makes a relative tilt file name resolve next to the IES file. This changes the
-                // current directory of the whole process.
-                Environment.CurrentDirectory = Path.GetDirectoryName(iesFilePath);
-                string fullPath = Path.GetFullPath(valuesTILT[1]);
+                // Makes a relative tilt file name resolve next to the IES file.
+                string fullPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(iesFilePath), valuesTILT[1]));
 
                 if (!File.Exists(fullPath))
                 {
@@ -302,7 +301,7 @@ namespace IESNA
                 n += values.Length;
                 for (int i = 0; i < values.Length; i++)
                 {
-                    angles.Add(double.Parse(values[i]));
+                    angles.Add(double.Parse(values[i], CultureInfo.InvariantCulture));
                 }
                 lines.RemoveAt(0);
             }
@@ -316,7 +315,7 @@ namespace IESNA
                 n += values.Length;
                 for (int i = 0; i < values.Length; i++)
                 {
-                    factors.Add(double.Parse(values[i]));
+                    factors.Add(double.Parse(values[i], CultureInfo.InvariantCulture));
                 }
                 lines.RemoveAt(0);
             }

@@ -1,6 +1,7 @@
 using IESNA.Exceptions;
 using IESNA.Helper;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace IESNA.Editions
@@ -82,11 +83,11 @@ namespace IESNA.Editions
             {
                 if (n == 0)
                 {
-                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", tilt.GetAngle(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", tilt.GetAngle(n).ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetAngle(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetAngle(n).ToString(CultureInfo.InvariantCulture));
                 }
             }
             listString.Add("");
@@ -94,11 +95,11 @@ namespace IESNA.Editions
             {
                 if (n == 0)
                 {
-                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", tilt.GetFactor(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", tilt.GetFactor(n).ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetFactor(n).ToString());
+                    LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, tilt.GetFactor(n).ToString(CultureInfo.InvariantCulture));
                 }
             }
             for (int i = 0; i < listString.Count; i++)
@@ -113,8 +114,8 @@ namespace IESNA.Editions
             List<string> listString = new List<string>();
             listString.Add("");
             LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", dataHeader.NumberOfLamps.ToString());
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.LumensPerLamp.ToString());
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Multiplier.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.LumensPerLamp.ToString(CultureInfo.InvariantCulture));
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Multiplier.ToString(CultureInfo.InvariantCulture));
             LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfVerticalAngles.ToString());
             LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.NumberOfHorizontalAngles.ToString());
             // Photometric type is written as C = 1, B = 2, A = 3, and units as feet = 1, meters =
@@ -130,15 +131,15 @@ namespace IESNA.Editions
                 case UnitType.FEET: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 1.ToString()); break;
                 case UnitType.METER: LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, 2.ToString()); break;
             }
-            // Numbers use ToString, so they follow the current culture's number format.
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Width.ToString());
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Length.ToString());
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Height.ToString());
+            // Numbers are written with a point as the decimal mark, whatever the machine's culture.
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Width.ToString(CultureInfo.InvariantCulture));
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Length.ToString(CultureInfo.InvariantCulture));
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.Height.ToString(CultureInfo.InvariantCulture));
             // Ballast factor, future use and input watts start a second line.
             listString.Add("");
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", dataHeader.BallastFactor.ToString());
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.FutureUse.ToString());
-            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.InputWatts.ToString());
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", dataHeader.BallastFactor.ToString(CultureInfo.InvariantCulture));
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.FutureUse.ToString(CultureInfo.InvariantCulture));
+            LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, dataHeader.InputWatts.ToString(CultureInfo.InvariantCulture));
             string value = "";
             for (int i = 0; i < listString.Count; i++)
             {
@@ -156,22 +157,22 @@ namespace IESNA.Editions
             // vertical].
             for (int n = 0; n < candelaData.NumberOfVerticalAngles; n++)
             {
-                if (n == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData.GetVerticalAngle(n).ToString()); }
-                else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetVerticalAngle(n).ToString()); }
+                if (n == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData.GetVerticalAngle(n).ToString(CultureInfo.InvariantCulture)); }
+                else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetVerticalAngle(n).ToString(CultureInfo.InvariantCulture)); }
             }
             listString.Add("");
             for (int n = 0; n < candelaData.NumberOfHorizontalAngles; n++)
             {
-                if (n == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData.GetHorizontalAngle(n).ToString()); }
-                else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetHorizontalAngle(n).ToString()); }
+                if (n == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData.GetHorizontalAngle(n).ToString(CultureInfo.InvariantCulture)); }
+                else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData.GetHorizontalAngle(n).ToString(CultureInfo.InvariantCulture)); }
             }
             listString.Add("");
             for (int n = 0; n < candelaData.NumberOfHorizontalAngles; n++)
             {
                 for (int m = 0; m < candelaData.NumberOfVerticalAngles; m++)
                 {
-                    if (m == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData[n, m].ToString()); }
-                    else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData[n, m].ToString()); }
+                    if (m == 0) { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, "", candelaData[n, m].ToString(CultureInfo.InvariantCulture)); }
+                    else { LM63.AppendText(lineLength - Environment.NewLine.Length, listString, LM63.Delimiter, candelaData[n, m].ToString(CultureInfo.InvariantCulture)); }
                 }
                 // Each block starts on a new line, and no empty line follows the last block.
                 if (n != candelaData.NumberOfHorizontalAngles - 1)
