@@ -81,6 +81,10 @@ namespace Tests
                 Assert.Equal(new Complex(3, 0), vects[0][2]);
                 Assert.Equal(2, vects[1].dim);
                 Assert.Equal(new Complex(5, 0), vects[1][1]);
+
+                // Decimals take a point whatever the culture.
+                File.WriteAllText(path, "1.5, 2\n");
+                DecimalComma.Run(() => Assert.Equal(new Complex(1.5, 0), Tool.ReadCSV(path)[0][0]));
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Numerics;
 using System.IO;
 
@@ -14,7 +15,7 @@ namespace NuCalc
         /// </summary>
         public static vect[] ReadCSV(string infile)
         {
-            var sr = new StreamReader(infile);
+            using var sr = new StreamReader(infile);
             var ret = new List<vect>();
             while (!sr.EndOfStream)
             {
@@ -27,7 +28,7 @@ namespace NuCalc
                     var vc = new vect(strs.Length);
                     for (int i = 0; i < strs.Length; ++i)
                     {
-                        double d = double.Parse(strs[i]);
+                        double d = double.Parse(strs[i], CultureInfo.InvariantCulture);
                         vc[i] = d;
                     }
                     ret.Add(vc);
