@@ -115,9 +115,16 @@ namespace Aglaia.Dialogs
         private void Timer_Tick(object? sender, EventArgs e)
         {
             // The result is read only after completion, so task.Result never blocks the UI thread.
+            // A failed calculation is shown and closes like Cancel, so the last results stay.
             if (task.IsCompleted)
             {
                 timer.Stop();
+                if (task.IsFaulted)
+                {
+                    System.Windows.MessageBox.Show(task.Exception!.InnerException!.Message);
+                    RequestClose?.Invoke(new DialogResult(ButtonResult.Cancel));
+                    return;
+                }
                 Grids = (Grid[])task.Result[0];
                 ImageSource = (BitmapSource)task.Result[1];
                 ColorBarSource = (BitmapSource)task.Result[2];

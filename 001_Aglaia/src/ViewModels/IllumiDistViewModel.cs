@@ -6,6 +6,7 @@ using Prism.Common;
 using Prism.Mvvm;
 using Prism.Regions;
 using Prism.Services.Dialogs;
+using System.Globalization;
 using System.IO;
 using System.Windows;
 using System.Windows.Media;
@@ -140,11 +141,11 @@ namespace Aglaia.ViewModels
 
             var sw = new StreamWriter(_saveDialog.FileName!) as TextWriter;
             // One row per grid point: the real parts of pos[0] and pos[1] as x and y, then that
-            // point's illuminance.
+            // point's illuminance, with a point as the decimal mark.
             sw.WriteLine("x, y, illuminance");
             for (int i = 0; i < _grids.Length; i++)
             {
-                sw.WriteLine(_grids![i].pos[0].Real + ", " + _grids[i].pos[1].Real + ", " + _grids[i].illuminance);
+                sw.WriteLine(_grids![i].pos[0].Real.ToString(CultureInfo.InvariantCulture) + ", " + _grids[i].pos[1].Real.ToString(CultureInfo.InvariantCulture) + ", " + _grids[i].illuminance.ToString(CultureInfo.InvariantCulture));
             }
             sw.Close();
         }

@@ -133,9 +133,8 @@ public partial class CandelaDataSection : UserControl
             int actualRowIndex = rowIndex + il;
             if (dataGrid.Items.Count > actualRowIndex)
             {
-              // RemoveEmptyEntries shifts later values left when a cell in the pasted text is
-              // empty.
-              string[] arrClipboarColumns = arrClipboarLines[il].Split(new string[] { "\t" }, System.StringSplitOptions.RemoveEmptyEntries);
+              // Empty cells are kept, so each value lands in its own column.
+              string[] arrClipboarColumns = arrClipboarLines[il].Split(new string[] { "\t" }, System.StringSplitOptions.None);
               for (int ic = 0; ic < arrClipboarColumns.Length; ++ic)
               {
                 if (dataGrid.Columns.Count <= ic + columnIndex)

@@ -56,8 +56,8 @@ public partial class TiltSection : UserControl
             int actualRowIndex = rowIndex + il;
             if (dataGrid.Items.Count > actualRowIndex)
             {
-              // RemoveEmptyEntries shifts values left when the pasted text has an empty cell.
-              string[] arrClipboarColumns = arrClipboarLines[il].Split(new string[] { "\t" }, StringSplitOptions.RemoveEmptyEntries);
+              // Empty cells are kept, so each value lands in its own column.
+              string[] arrClipboarColumns = arrClipboarLines[il].Split(new string[] { "\t" }, StringSplitOptions.None);
               for (int ic = 0; ic < arrClipboarColumns.Length; ++ic)
               {
                 if (dataGrid.Columns.Count <= ic + columnIndex)
