@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Linq;
 
 namespace IESNA
@@ -37,16 +36,6 @@ namespace IESNA
         /// 光源強度分布データテーブルの参照用データビュー
         /// </summary>
         private DataView _dataView;
-
-        /// <summary>
-        /// 垂直角度の数
-        /// </summary>
-        private int _numberOfVerticalAngles;
-
-        /// <summary>
-        /// 水平角度の数
-        /// </summary>
-        private int _numberOfHorizontalAngles;
 
         /// <summary>
         /// 垂直角度の最小値
@@ -122,8 +111,7 @@ namespace IESNA
         {
             get
             {
-                // The count is read from the angle table itself, not from the private count field,
-                // which this class never assigns.
+                // The count is read from the angle table itself.
                 return _verticalAngles.Rows.Count;
             }
         }

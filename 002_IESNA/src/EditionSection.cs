@@ -52,7 +52,7 @@ namespace IESNA
         {
             // Lines are consumed from the front until one names a known edition; each pass removes
             // one line, so lines[0] is always the next candidate.
-            for (int i = 0; i < lines.Count; i--, i++)
+            while (lines.Count > 0)
             {
                 // Matching ignores case but needs the whole line, so a line with trailing spaces
                 // does not match.

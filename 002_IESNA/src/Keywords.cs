@@ -17,7 +17,7 @@ namespace IESNA
         /// <summary>
         /// 文字列の長さに関するルールの適応／非適用
         /// </summary>
-        public bool _isLengthRule = true;
+        private bool _isLengthRule = true;
 
         /// <summary>
         /// 大文字限定ルールの適応／非適用
@@ -329,9 +329,9 @@ namespace IESNA
         private RuleResult UpperRule(string keyword)
         {
             // NG when any character changes under ToUpper.
-            string uppper = keyword.ToUpper();
+            string upper = keyword.ToUpper();
 
-            if (keyword.CompareTo(uppper) != 0)
+            if (keyword.CompareTo(upper) != 0)
             {
                 return RuleResult.NG;
             }

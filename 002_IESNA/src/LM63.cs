@@ -247,8 +247,8 @@ namespace IESNA
             {
                 for (int hCounter = 0; hCounter < CandelaData.NumberOfHorizontalAngles - 1; hCounter++)
                 {
-                    double lHA = (double)CandelaData.GetHorizontalAngle(hCounter);
-                    double uHA = (double)CandelaData.GetHorizontalAngle(hCounter + 1);
+                    double lHA = CandelaData.GetHorizontalAngle(hCounter);
+                    double uHA = CandelaData.GetHorizontalAngle(hCounter + 1);
                     if (lHA <= X && X < uHA)
                     {
                         upperXIndex = hCounter;
@@ -272,9 +272,9 @@ namespace IESNA
             {
                 for (int vCounter = 0; vCounter < CandelaData.NumberOfVerticalAngles - 1; vCounter++)
                 {
-                    double lHA = (double)CandelaData.GetVerticalAngle(vCounter);
-                    double uHA = (double)CandelaData.GetVerticalAngle(vCounter + 1);
-                    if (lHA <= Y && Y < uHA)
+                    double lVA = CandelaData.GetVerticalAngle(vCounter);
+                    double uVA = CandelaData.GetVerticalAngle(vCounter + 1);
+                    if (lVA <= Y && Y < uVA)
                     {
                         upperYIndex = vCounter;
                         break;
@@ -291,20 +291,20 @@ namespace IESNA
             {
                 for (int tilt = 0; tilt < Tilt.NumberOfTiltAngles-1; tilt++)
                 {
-                    if((double)Tilt.GetAngle(tilt) <= tiltAngle && tiltAngle < (double)Tilt.GetAngle(tilt + 1))
+                    if(Tilt.GetAngle(tilt) <= tiltAngle && tiltAngle < Tilt.GetAngle(tilt + 1))
                     {
-                        tiltFactor = (double)Tilt.GetFactor(tilt);
+                        tiltFactor = Tilt.GetFactor(tilt);
                     }
                 }
-                if(tiltAngle == (double)Tilt.GetAngle(Tilt.NumberOfTiltAngles - 1))
+                if(tiltAngle == Tilt.GetAngle(Tilt.NumberOfTiltAngles - 1))
                 {
-                    tiltFactor = (double)Tilt.GetFactor(Tilt.NumberOfTiltAngles - 1);
+                    tiltFactor = Tilt.GetFactor(Tilt.NumberOfTiltAngles - 1);
                 }
             }
 
             // For example, 1200 cd with tilt factor 0.9 and multiplier 1.5 gives 1620. The indexer
             // order is [horizontal, vertical].
-            return (double)CandelaData[upperXIndex, upperYIndex] * tiltFactor * DataHeader.Multiplier;
+            return CandelaData[upperXIndex, upperYIndex] * tiltFactor * DataHeader.Multiplier;
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace IESNA
         {
             // Rows stay in insertion order and feed GetAngle and GetFactor. Only the default view,
             // exposed as AnglesView, is sorted by angle.
-            _angles = new System.Data.DataTable();
+            _angles = new DataTable();
             _angles.Columns.Add("angle", typeof(double));
             _angles.Columns.Add("factor", typeof(double));
             _angles.DefaultView.Sort = "angle ASC";
@@ -183,18 +183,18 @@ namespace IESNA
             NumberOfTiltAngles = 0;
             _angles.Rows.Clear();
 
-            bool flag = false;
+            bool tiltLineFound = false;
             // Iterates a copy so lines can be removed. Every line before the first TILT= line is
             // dropped from the caller's list, and the prefix match ignores case.
             foreach (var line in lines.ToList())
             {
                 if (line.ToUpper().StartsWith("TILT="))
                 {
-                    flag = true;
+                    tiltLineFound = true;
                 }
                 else
                 {
-                    if (!flag)
+                    if (!tiltLineFound)
                     {
                         lines.Remove(line);
                     }
@@ -267,8 +267,8 @@ namespace IESNA
                     // The IES file records FilePath, while the table is written to tiltPath, and
                     // the two are not compared.
                     text += FilePath + Environment.NewLine;
-                    string includeFIle = SaveInclude(edition);
-                    SaveFile(tiltPath, includeFIle);
+                    string includeFile = SaveInclude(edition);
+                    SaveFile(tiltPath, includeFile);
                     break;
             }
             return text;
@@ -358,10 +358,10 @@ namespace IESNA
             return includeData;
         }
 
-        private void SaveFile(string filename, string obj)
+        private void SaveFile(string filename, string text)
         {
             StreamWriter sw = new StreamWriter(filename);
-            sw.Write(obj);
+            sw.Write(text);
             sw.Close();
         }
     }
