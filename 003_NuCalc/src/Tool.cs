@@ -28,13 +28,11 @@ namespace NuCalc
                     var vc = new vect(strs.Length);
                     for (int i = 0; i < strs.Length; ++i)
                     {
-                        double d = double.Parse(strs[i], CultureInfo.InvariantCulture);
-                        vc[i] = d;
+                        vc[i] = double.Parse(strs[i], CultureInfo.InvariantCulture);
                     }
                     ret.Add(vc);
                 }
             }
-            sr.Close();
             return ret.ToArray();
         }
     }

@@ -45,7 +45,7 @@ namespace NuCalc
         /// The default vector has one zero element, not zero elements.
         /// </summary>
         public vect() { this.elem = new Complex[1]; }
-        public vect(int dimenssion) { this.elem = new Complex[dimenssion]; }
+        public vect(int dimension) { this.elem = new Complex[dimension]; }
 
         public vect(params double[] x)
         {
@@ -61,12 +61,12 @@ namespace NuCalc
                 this.elem[i] = x[i];
         }
 
-        public vect(vect orz)
+        public vect(vect other)
         {
-            this.elem = new Complex[orz.dim];
+            this.elem = new Complex[other.dim];
             for (int i = 0; i < this.elem.Length; i++)
             {
-                this.elem[i] = orz[i];
+                this.elem[i] = other[i];
             }
         }
 
