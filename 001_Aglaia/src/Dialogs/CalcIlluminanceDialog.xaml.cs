@@ -1,4 +1,3 @@
-using ScottPlot;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,25 +1,16 @@
 using ColorTools;
 using NuCalc;
 using OptLib.Lighting;
-using ScottPlot;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
 using System;
-
-using System.IO;
-using System.Numerics;
-
 using System.Threading.Tasks;
-
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using IESNA;
-using System.Windows.Media.Animation;
 using System.Threading;
-using Aglaia.ViewModels;
 using System.Windows.Threading;
-
 
 namespace Aglaia.Dialogs
 {
@@ -99,12 +90,7 @@ namespace Aglaia.Dialogs
 
         public Task<object[]> GetIlluminanceDistributionAsync(decimal width, decimal length, decimal height, decimal scale)
         {
-            return new Task<object[]>(() =>
-            {
-                var result = GetIlluminanceDistribution(width, length, height, scale);
-                return result;
-            }
-            );
+            return new Task<object[]>(() => GetIlluminanceDistribution(width, length, height, scale));
         }
 
 
@@ -184,18 +170,18 @@ namespace Aglaia.Dialogs
             // Truncates the fractional pixel sizes. Each grid cell becomes one pixel, so Grids
             // must hold width × length entries in row order.
             Grids = Lib.IlluminanceDistribution(cancellationToken, (double)width, (double)length, (double)height, (int)ImageWidth, (int)ImageLength, _lm63, B, DA, A);
-            double maxValue = double.MaxValue;
-            double minValue = double.MinValue;
+            double minValue = double.MaxValue;
+            double maxValue = double.MinValue;
             double avgValue = 0;
             foreach (var grid in Grids)
             {
-                maxValue = Math.Min(maxValue, grid.illuminance);
-                minValue = Math.Max(minValue, grid.illuminance);
+                minValue = Math.Min(minValue, grid.illuminance);
+                maxValue = Math.Max(maxValue, grid.illuminance);
                 avgValue += grid.illuminance;
             }
 
-            MaxIlluminance = minValue;
-            MinIlluminance = maxValue;
+            MaxIlluminance = maxValue;
+            MinIlluminance = minValue;
             AvgIlluminance = avgValue / Grids.Length;
 
 
@@ -203,35 +189,35 @@ namespace Aglaia.Dialogs
             // Uses four bytes per pixel in Pbgra32 order: B, G, R, A.
             int size = (int)ImageWidth * (int)ImageLength * 4;
             byte[] bitmapData = new byte[size];
-            for (int stride = 0; stride < size; stride += 4)
+            for (int offset = 0; offset < size; offset += 4)
             {
-                var color = ToolBox.ColorHeight(minValue, 0, Grids[stride / 4].illuminance);
-                bitmapData[stride] = color.B;
-                bitmapData[stride + 1] = color.G;
-                bitmapData[stride + 2] = color.R;
-                bitmapData[stride + 3] = color.A;
+                var color = ToolBox.ColorHeight(maxValue, 0, Grids[offset / 4].illuminance);
+                bitmapData[offset] = color.B;
+                bitmapData[offset + 1] = color.G;
+                bitmapData[offset + 2] = color.R;
+                bitmapData[offset + 3] = color.A;
             }
             // The row stride is rounded up to whole bytes. For example, 189 px × 32 bits + 7,
             // divided by 8, gives 756 bytes.
-            var bitmap_stride = ((int)ImageWidth * PixelFormats.Pbgra32.BitsPerPixel + 7) / 8;
-            ImageSource = BitmapSource.Create((int)ImageWidth, (int)ImageLength, dpi, dpi, PixelFormats.Pbgra32, null, bitmapData, bitmap_stride);
+            var bitmapStride = ((int)ImageWidth * PixelFormats.Pbgra32.BitsPerPixel + 7) / 8;
+            ImageSource = BitmapSource.Create((int)ImageWidth, (int)ImageLength, dpi, dpi, PixelFormats.Pbgra32, null, bitmapData, bitmapStride);
 
             // The colour bar is 50 px wide and 200 px tall, with one colour step per row.
             byte[] colorBarData = new byte[200 * 50 * 4];
-            for (int stride = 0; stride < 200; stride++)
+            for (int row = 0; row < 200; row++)
             {
 
-                var color = ToolBox.ColorHeight(minValue, 0, minValue * (1 - 0.005 * stride));
-                for (int stride2 = 0; stride2 < 200; stride2 += 4)
+                var color = ToolBox.ColorHeight(maxValue, 0, maxValue * (1 - 0.005 * row));
+                for (int offset = 0; offset < 200; offset += 4)
                 {
-                    colorBarData[stride * 200 + stride2] = color.B;
-                    colorBarData[stride * 200 + stride2 + 1] = color.G;
-                    colorBarData[stride * 200 + stride2 + 2] = color.R;
-                    colorBarData[stride * 200 + stride2 + 3] = color.A;
+                    colorBarData[row * 200 + offset] = color.B;
+                    colorBarData[row * 200 + offset + 1] = color.G;
+                    colorBarData[row * 200 + offset + 2] = color.R;
+                    colorBarData[row * 200 + offset + 3] = color.A;
                 }
             }
-            var barWidth = (50 * PixelFormats.Pbgra32.BitsPerPixel + 7) / 8;
-            ColorBarSource = BitmapSource.Create(50, 200, dpi, dpi, PixelFormats.Pbgra32, null, colorBarData, barWidth);
+            var barStride = (50 * PixelFormats.Pbgra32.BitsPerPixel + 7) / 8;
+            ColorBarSource = BitmapSource.Create(50, 200, dpi, dpi, PixelFormats.Pbgra32, null, colorBarData, barStride);
             // The bitmaps are frozen because they are created on a worker thread, and only frozen
             // objects can be used on the UI thread.
             ImageSource.Freeze();

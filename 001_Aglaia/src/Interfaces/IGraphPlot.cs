@@ -13,7 +13,7 @@ namespace Aglaia.Interfaces
         void Refresh();
         void AddScatterLines(double[] xs, double[] ys, System.Drawing.Color color);
         void AddCircle(double x, double y, double radius, System.Drawing.Color color, float thickness);
-        void AddLine(double x1, double y1, double x2, double y2, System.Drawing.Color color, float thieckness);
+        void AddLine(double x1, double y1, double x2, double y2, System.Drawing.Color color, float thickness);
         void SetXAxis(double min, double max);
         void SetYAxis(double min, double max);
     }

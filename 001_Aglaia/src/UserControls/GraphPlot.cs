@@ -27,9 +27,9 @@ namespace Aglaia.UserControls
             WpfPlot.Plot.AddCircle(x, y, radius, color, thickness);
         }
 
-        public void AddLine(double x1, double y1, double x2, double y2, Color color, float thieckness)
+        public void AddLine(double x1, double y1, double x2, double y2, Color color, float thickness)
         {
-            WpfPlot.Plot.AddLine(x1, y1, x2, y2, color, thieckness);
+            WpfPlot.Plot.AddLine(x1, y1, x2, y2, color, thickness);
         }
 
         public void AddScatterLines(double[] xs, double[] ys, Color color)

@@ -31,7 +31,6 @@ public CandelaDataSectionViewModel(IDialogService dialogService, LM63 lm63)
     RowAddCommand = new DelegateCommand(RowAddCommandExecute);
     ColumnAddCommand = new DelegateCommand(ColumnAddCommandExecute);
     RemoveCommand = new DelegateCommand(RemoveCommandExecute);
-    RemoveCommand = new DelegateCommand(RemoveCommandExecute);
 
     LM63 = lm63;
     LM63.CandelaData.OpenedCandelaData += OpenedCandelaData;

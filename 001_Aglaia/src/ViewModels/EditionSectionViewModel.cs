@@ -1,7 +1,5 @@
 using IESNA;
-using Prism.Commands;
 using Prism.Mvvm;
-using Prism.Services.Dialogs;
 using System;
 
 namespace Aglaia.ViewModels;

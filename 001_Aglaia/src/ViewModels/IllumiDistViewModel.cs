@@ -2,7 +2,6 @@ using Aglaia.Interfaces;
 using IESNA;
 using OptLib.Lighting;
 using Prism.Commands;
-using Prism.Common;
 using Prism.Mvvm;
 using Prism.Regions;
 using Prism.Services.Dialogs;
@@ -28,7 +27,7 @@ namespace Aglaia.ViewModels
         private double _avgIlluminance;
 
         private decimal _imageWidth;
-        private decimal _imageHeight;
+        private decimal _imageLength;
         private ImageSource? _imageSource;
         private ImageSource? _colorBarSource;
 
@@ -133,19 +132,19 @@ namespace Aglaia.ViewModels
                 return;
             }
 
-            var result = _saveDialog!.ShowDialog();
+            var result = _saveDialog.ShowDialog();
             if (result == false)
             {
                 return;
             }
 
-            var sw = new StreamWriter(_saveDialog.FileName!) as TextWriter;
+            var sw = new StreamWriter(_saveDialog.FileName);
             // One row per grid point: the real parts of pos[0] and pos[1] as x and y, then that
             // point's illuminance, with a point as the decimal mark.
             sw.WriteLine("x, y, illuminance");
             for (int i = 0; i < _grids.Length; i++)
             {
-                sw.WriteLine(_grids![i].pos[0].Real.ToString(CultureInfo.InvariantCulture) + ", " + _grids[i].pos[1].Real.ToString(CultureInfo.InvariantCulture) + ", " + _grids[i].illuminance.ToString(CultureInfo.InvariantCulture));
+                sw.WriteLine(_grids[i].pos[0].Real.ToString(CultureInfo.InvariantCulture) + ", " + _grids[i].pos[1].Real.ToString(CultureInfo.InvariantCulture) + ", " + _grids[i].illuminance.ToString(CultureInfo.InvariantCulture));
             }
             sw.Close();
         }
@@ -160,8 +159,8 @@ namespace Aglaia.ViewModels
         // 照度分布画像の高さ
         public decimal ImageLength
         {
-            get { return _imageHeight; }
-            set { SetProperty(ref _imageHeight, value); }
+            get { return _imageLength; }
+            set { SetProperty(ref _imageLength, value); }
         }
 
         // 照度分布を描く

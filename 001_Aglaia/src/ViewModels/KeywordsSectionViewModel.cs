@@ -10,7 +10,6 @@ namespace Aglaia.ViewModels
     // キーワードセクション
     public class KeywordsSectionViewModel: BindableBase
     {
-        private DataTable _dataTable;
         public LM63 LM63 { get; private set; }
         public DataTable DataTable { get; private set; }
 
@@ -34,8 +33,8 @@ namespace Aglaia.ViewModels
         // キーワードを削除するコマンド
         private void RemoveCommandExecute()
         {
-            // RemoveKeywordCommanddMessageイベントを発行する
-            RemoveKeywordCommanddMessage.Instance.GetEvent<PubSubEvent>().Publish();
+            // RemoveKeywordCommandMessageイベントを発行する
+            RemoveKeywordCommandMessage.Instance.GetEvent<PubSubEvent>().Publish();
         }
 
         /// <summary>
@@ -76,13 +75,13 @@ namespace Aglaia.ViewModels
     }
 
     // キーワードを削除するコマンドのイベントを管理するクラス
-    public class RemoveKeywordCommanddMessage : EventAggregator
+    public class RemoveKeywordCommandMessage : EventAggregator
     {
         /// <summary>
         /// A private aggregator rather than the injected one, so publisher and subscriber must both
         /// go through Instance.
         /// </summary>
-        static RemoveKeywordCommanddMessage _Instance = new RemoveKeywordCommanddMessage();
-        public static RemoveKeywordCommanddMessage Instance => _Instance;
+        static RemoveKeywordCommandMessage _Instance = new RemoveKeywordCommandMessage();
+        public static RemoveKeywordCommandMessage Instance => _Instance;
     }
 }

@@ -12,7 +12,7 @@ namespace Aglaia.ViewModels
     // 配光分布を表示するためのViewModelクラス
     public class LuminousIntensityDistViewModel: BindableBase, INavigationAware
     {
-        private LM63 LM63;
+        private LM63 _lm63;
         private IGraphPlot _graphPlot;
         private int _aAPlane = 0;
         private int _bBPlane = 45;
@@ -108,7 +108,7 @@ namespace Aglaia.ViewModels
         /// </summary>
         public LuminousIntensityDistViewModel(LM63 lm63, IGraphPlot graphPlot)
         {
-            LM63 = lm63;
+            _lm63 = lm63;
             _graphPlot = graphPlot;
         }
 
@@ -140,18 +140,18 @@ namespace Aglaia.ViewModels
             // Order matters: clear, then the scale rings, which also set the axes, then the
             // curves, then one Refresh.
             _graphPlot.Clear(); // 現在のグラフをすべてクリアする
-            CirculePlot(); // 円の目盛りを描く
+            CirclePlot(); // 円の目盛りを描く
 
             // 角度によって処理を変化させ、それを描く
-            if (AAPlaneIsChecked is true)
+            if (AAPlaneIsChecked)
             {
                 Luminous(aAPlane, Color.Red);
             }
-            if (BBPlaneIsChecked is true)
+            if (BBPlaneIsChecked)
             {
                 Luminous(bBPlane, Color.Violet);
             }
-            if (CCPlaneIsChecked is true)
+            if (CCPlaneIsChecked)
             {
                 Luminous(cCPlane, Color.Blue);
             }
@@ -164,42 +164,42 @@ namespace Aglaia.ViewModels
         private void LuminousTypeAB(double angle, Color color)
         {
             // Steps across the 180° vertical sweep: a step of 5° gives 180 / 5 = 36 steps.
-            int numberOfVertialAngle = 180;
+            int numberOfVerticalAngle = 180;
 
             // ニックか単位刻みか?
             switch (SelectedNick)
             {
                 case NickTypes.PointOne:
-                    numberOfVertialAngle = 1800;
+                    numberOfVerticalAngle = 1800;
                     break;
                 case NickTypes.PointFive:
-                    numberOfVertialAngle = 360;
+                    numberOfVerticalAngle = 360;
                     break;
                 case NickTypes.One:
-                    numberOfVertialAngle = 180;
+                    numberOfVerticalAngle = 180;
                     break;
                 case NickTypes.Five:
-                    numberOfVertialAngle = 36;
+                    numberOfVerticalAngle = 36;
                     break;
                 case NickTypes.Ten:
-                    numberOfVertialAngle = 18;
+                    numberOfVerticalAngle = 18;
                     break;
             }
 
             // One more point than steps, so both ends, -90° and +90°, are sampled: 37 points for
             // the 5° step.
-            double[] x = new double[numberOfVertialAngle + 1]; // 配光光度曲線のx座標
-            double[] y = new double[numberOfVertialAngle + 1]; // 配光光度曲線のy座標
+            double[] x = new double[numberOfVerticalAngle + 1]; // 配光光度曲線のx座標
+            double[] y = new double[numberOfVerticalAngle + 1]; // 配光光度曲線のy座標
 
             // 垂直角の変化幅
-            double dv = 180.0 / numberOfVertialAngle;
+            double dv = 180.0 / numberOfVerticalAngle;
             double v = -90.0;
 
             // 配光光度曲線の座標を計算する
             for (int i = 0; i < x.Length; i++)
             {
                 // 配光曲線の座標を計算する
-                double r = LM63.Candela(angle, v, 0);
+                double r = _lm63.Candela(angle, v, 0);
                 // The -90° shift puts v = 0 straight down: cos(-π/2) = 0 and sin(-π/2) = -1,
                 // giving (0, -r).
                 x[i] = r * Math.Cos(v * Math.PI / 180 - Math.PI / 2.0);
@@ -248,7 +248,7 @@ namespace Aglaia.ViewModels
             for (int i = 0; i < x.Length; i++)
             {
                 // 配光曲線の座標を計算する
-                double r = LM63.Candela(angle, a, 0);
+                double r = _lm63.Candela(angle, a, 0);
                 // Same -90° shift as the A-B plot, so a = 0 points straight down.
                 x[i] = r * Math.Cos(a * Math.PI / 180 - Math.PI / 2.0);
                 y[i] = r * Math.Sin(a * Math.PI / 180 - Math.PI / 2.0);
@@ -262,7 +262,7 @@ namespace Aglaia.ViewModels
         private void Luminous(double angle, Color color)
         {
             // Photometric types other than A, B and C draw nothing for the plane.
-            switch (LM63.DataHeader.PhotometricType)
+            switch (_lm63.DataHeader.PhotometricType)
             {
                 case PhotometricType.C:
                     LuminousTypeC(angle, color);
@@ -275,17 +275,17 @@ namespace Aglaia.ViewModels
         }
 
         // 円を点で描く
-        private void CirculePlot()
+        private void CirclePlot()
         {
             // 最大光度を探す
             double maximumCandela = Double.MinValue;
-            for (int i = 0; i < LM63.CandelaData.NumberOfHorizontalAngles; i++)
+            for (int i = 0; i < _lm63.CandelaData.NumberOfHorizontalAngles; i++)
             {
-                for (int j = 0; j < LM63.CandelaData.NumberOfVerticalAngles; j++)
+                for (int j = 0; j < _lm63.CandelaData.NumberOfVerticalAngles; j++)
                 {
                     // Scaled by the header multiplier before comparison, so the rings use
                     // multiplied values.
-                    maximumCandela = Math.Max((double)LM63.CandelaData[i, j] * LM63.DataHeader.Multiplier, maximumCandela);
+                    maximumCandela = Math.Max(_lm63.CandelaData[i, j] * _lm63.DataHeader.Multiplier, maximumCandela);
                 }
             }
             // A zero maximum would give zero-radius rings and an empty axis range, so 1 is used
@@ -299,7 +299,6 @@ namespace Aglaia.ViewModels
             _graphPlot.AddCircle(0, 0, maximumCandela, Color.Gray, 1); // 最大光度値の円を描かせる
 
             // 光度曲線のラジアル目盛を描く
-            double rad_base = 10.0 * (Math.PI / 180);
             // 36 spokes, one every 10°, each as long as the outer ring.
             for (int i = 0; i < 360; i += 10)
             {

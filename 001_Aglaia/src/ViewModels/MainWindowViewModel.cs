@@ -69,16 +69,16 @@ namespace Aglaia.ViewModels
         private void OpenCommandExecute()
         {
             // OpenFileDialogダイアログを設定
-            var result = new OpenFileDialog();
-            result.Filter = "iesファイル|*.ies|すべてのファイル|*.*";
-            result.DefaultExt = "ies";
-            result.Multiselect = false;
-            var r = result.ShowDialog();
+            var openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "iesファイル|*.ies|すべてのファイル|*.*";
+            openFileDialog.DefaultExt = "ies";
+            openFileDialog.Multiselect = false;
+            var result = openFileDialog.ShowDialog();
 
             // Anything but an explicit true aborts.
-            if (r != true) return;
+            if (result != true) return;
 
-            FileOpen(result.FileName); // iesファイルを開く
+            FileOpen(openFileDialog.FileName); // iesファイルを開く
         }
 
         // iesファイルを保存する

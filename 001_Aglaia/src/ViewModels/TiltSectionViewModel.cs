@@ -113,7 +113,7 @@ namespace Aglaia.ViewModels
         {
             // Only signals through the private aggregator; the row is removed by whoever
             // subscribes.
-            RemoveTiltCommanddMessage.Instance.GetEvent<PubSubEvent>().Publish();
+            RemoveTiltCommandMessage.Instance.GetEvent<PubSubEvent>().Publish();
         }
 
         // LM-63のTILT=行の値が変更された場合に呼ばれる
@@ -142,13 +142,13 @@ namespace Aglaia.ViewModels
         }
     }
 
-    public class RemoveTiltCommanddMessage : EventAggregator
+    public class RemoveTiltCommandMessage : EventAggregator
     {
         /// <summary>
         /// Separate from the keyword aggregator, so keyword and tilt remove events never reach each
         /// other's subscribers.
         /// </summary>
-        static RemoveTiltCommanddMessage _Instance = new RemoveTiltCommanddMessage();
-        public static RemoveTiltCommanddMessage Instance => _Instance;
+        static RemoveTiltCommandMessage _Instance = new RemoveTiltCommandMessage();
+        public static RemoveTiltCommandMessage Instance => _Instance;
     }
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using System.Windows.Input;
 
 namespace Aglaia.Views;
@@ -68,7 +67,7 @@ public partial class CandelaDataSection : UserControl
     // original order.
     var displayIndex = ((DataGridColumnHeader)sender).Column.DisplayIndex;
     // Every row gets the clicked column's cell selected, which marks the whole column.
-    int dgRowCount = ((CollectionView)(dg.Items)).Count;
+    int dgRowCount = dg.Items.Count;
 
     dg.SelectedCells.Clear();
     for (int i = 0; i < dgRowCount; i++)
@@ -125,23 +124,23 @@ public partial class CandelaDataSection : UserControl
           int rowIndex = dataGrid.ItemContainerGenerator.IndexFromContainer(dataGrid.ItemContainerGenerator.ContainerFromItem(dataGrid.CurrentCell.Item));
           int columnIndex = dataGrid.SelectedCells[0].Column.DisplayIndex;
           // Carriage returns are removed so CRLF and LF text split the same way.
-          string clipboarContents = ((string)Clipboard.GetData(DataFormats.Text)).Replace("\r", "");
-          var arrClipboarLines = clipboarContents.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
-          int clippedRowCount = arrClipboarLines.Count();
+          string clipboardContents = ((string)Clipboard.GetData(DataFormats.Text)).Replace("\r", "");
+          var arrClipboardLines = clipboardContents.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+          int clippedRowCount = arrClipboardLines.Count();
           for (int il = 0; il < clippedRowCount; ++il)
           {
             int actualRowIndex = rowIndex + il;
             if (dataGrid.Items.Count > actualRowIndex)
             {
               // Empty cells are kept, so each value lands in its own column.
-              string[] arrClipboarColumns = arrClipboarLines[il].Split(new string[] { "\t" }, System.StringSplitOptions.None);
-              for (int ic = 0; ic < arrClipboarColumns.Length; ++ic)
+              string[] arrClipboardColumns = arrClipboardLines[il].Split(new string[] { "\t" }, System.StringSplitOptions.None);
+              for (int ic = 0; ic < arrClipboardColumns.Length; ++ic)
               {
                 if (dataGrid.Columns.Count <= ic + columnIndex)
                 {
                   break;
                 }
-                dataGrid.Columns[ic + columnIndex].OnPastingCellClipboardContent(dataGrid.Items[actualRowIndex], arrClipboarColumns[ic]);
+                dataGrid.Columns[ic + columnIndex].OnPastingCellClipboardContent(dataGrid.Items[actualRowIndex], arrClipboardColumns[ic]);
               }
             }
           }

@@ -1,4 +1,3 @@
-using Prism.Services.Dialogs;
 using System.Windows.Controls;
 
 namespace Aglaia.Views;

@@ -16,7 +16,7 @@ public partial class KeywordsSection : UserControl
     vm = (KeywordsSectionViewModel)DataContext;
     // Removal is requested through a shared pub/sub event, and the selected keyword row is
     // resolved here in the view.
-    RemoveKeywordCommanddMessage.Instance.GetEvent<Prism.Events.PubSubEvent>().Subscribe(RemoveCommandEvent);
+    RemoveKeywordCommandMessage.Instance.GetEvent<Prism.Events.PubSubEvent>().Subscribe(RemoveCommandEvent);
   }
 
   private void RemoveCommandEvent()

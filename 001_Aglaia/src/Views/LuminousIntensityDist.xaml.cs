@@ -1,5 +1,4 @@
 using Aglaia.ViewModels;
-using Prism.Services.Dialogs;
 using System.Windows.Controls;
 
 namespace Aglaia.Views;

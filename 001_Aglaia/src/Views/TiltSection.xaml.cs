@@ -18,7 +18,7 @@ public partial class TiltSection : UserControl
   {
     InitializeComponent();
     vm = (TiltSectionViewModel)DataContext;
-    RemoveTiltCommanddMessage.Instance.GetEvent<Prism.Events.PubSubEvent>().Subscribe(RemoveCommandEvent);
+    RemoveTiltCommandMessage.Instance.GetEvent<Prism.Events.PubSubEvent>().Subscribe(RemoveCommandEvent);
   }
 
   private void RemoveCommandEvent()
@@ -48,23 +48,23 @@ public partial class TiltSection : UserControl
           int rowIndex = dataGrid.ItemContainerGenerator.IndexFromContainer(dataGrid.ItemContainerGenerator.ContainerFromItem(dataGrid.CurrentCell.Item));
           int columnIndex = dataGrid.SelectedCells[0].Column.DisplayIndex;
           // Carriage returns are removed so CRLF and LF line endings split alike.
-          string clipboarContents = ((string)Clipboard.GetData(DataFormats.Text)).Replace("\r", "");
-          var arrClipboarLines = clipboarContents.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
-          int clippedRowCount = arrClipboarLines.Count();
+          string clipboardContents = ((string)Clipboard.GetData(DataFormats.Text)).Replace("\r", "");
+          var arrClipboardLines = clipboardContents.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+          int clippedRowCount = arrClipboardLines.Count();
           for (int il = 0; il < clippedRowCount; ++il)
           {
             int actualRowIndex = rowIndex + il;
             if (dataGrid.Items.Count > actualRowIndex)
             {
               // Empty cells are kept, so each value lands in its own column.
-              string[] arrClipboarColumns = arrClipboarLines[il].Split(new string[] { "\t" }, StringSplitOptions.None);
-              for (int ic = 0; ic < arrClipboarColumns.Length; ++ic)
+              string[] arrClipboardColumns = arrClipboardLines[il].Split(new string[] { "\t" }, StringSplitOptions.None);
+              for (int ic = 0; ic < arrClipboardColumns.Length; ++ic)
               {
                 if (dataGrid.Columns.Count <= ic + columnIndex)
                 {
                   break;
                 }
-                dataGrid.Columns[ic + columnIndex].OnPastingCellClipboardContent(dataGrid.Items[actualRowIndex], arrClipboarColumns[ic]);
+                dataGrid.Columns[ic + columnIndex].OnPastingCellClipboardContent(dataGrid.Items[actualRowIndex], arrClipboardColumns[ic]);
               }
             }
           }
